@@ -11,6 +11,8 @@ public class PartyManager : MonoBehaviour
     public Canvas characterCanvas;
     public Sprite holdImage;
     public Slot[] slots;
+    public GameObject slotPrefab;
+    public CardPanel cardPanel;
 
     Inventory inven;
 
@@ -64,6 +66,10 @@ public class PartyManager : MonoBehaviour
                 characterCanvas.gameObject.SetActive(true);
                 // CARD state is what lets Slot.SelectParty act on a click.
                 GameManager.instance.state = GameManager.GameState.CARD;
+                // The list: one slot for each held card, its id the card's index.
+                cardPanel.DeleteChilds();
+                for (int i = 0; inven.GetData() != null && i < inven.GetData().Count; i++)
+                    Instantiate(slotPrefab, cardPanel.transform).GetComponent<Slot>().SetSlot(inven.GetData()[i], i);
                 break;
         }
     }
