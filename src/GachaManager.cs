@@ -62,7 +62,7 @@ public class GachaManager : MonoBehaviour
             if(ran <= sum)
             {
                 // A copy, so changes such as cha_state leave the deck entry alone.
-                return new ObjData(deck[i]);   // 해당 뽑힌 카드 리턴
+                return Instantiate(deck[i]);   // 해당 뽑힌 카드 리턴
             }
         }
         // Reached only when the deck is empty.

@@ -61,6 +61,8 @@ public class Object
         return value != null && map.TryGetValue(value, out object mapped) ? mapped : value;
     }
 
+    public static T Instantiate<T>(T original) where T : Object => (T)original.MemberwiseClone();
+
     /// <summary>Takes effect at the end of the frame.</summary>
     public static void Destroy(Object obj) => Engine.destroyed.Add((GameObject)obj);
 
@@ -174,6 +176,8 @@ public class MonoBehaviour : Component
 
 public class ScriptableObject : Object
 {
+    protected ScriptableObject() => throw new InvalidOperationException("not made by the engine");
+
     /// <summary>Runs no constructor, as when the engine loads an asset.</summary>
     public static T CreateInstance<T>() where T : ScriptableObject => (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
 }
