@@ -41,7 +41,7 @@ public class GachaManager : MonoBehaviour
         for(int i = 0; i < GameManager.instance.gachaNumber; i++)   // 뽑기 횟수만큼
         {
             result.Add(RandomCard());
-            GameObject CardObj = Instantiate(cardprefab, cardSpawnPanel.transform.GetChild(0).transform);                                         // 카드 프리팹 인스턴스화
+            GameObject CardObj = Instantiate(cardprefab, cardSpawnPanel.transform.GetChild(0));                                         // 카드 프리팹 인스턴스화
             CardObj.GetComponent<CardUI>().CardUISet(result[i]);
         }
 

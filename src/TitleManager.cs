@@ -28,7 +28,7 @@ public class TitleManager : MonoBehaviour
     {
         if(isReady&&Input.anyKeyDown)
         {
-            targetText.gameObject.SetActive(false);
+            targetText.SetActive(false);
             isReady = false;
             startBtn.gameObject.SetActive(true);
             endBtn.gameObject.SetActive(true);

@@ -84,7 +84,6 @@ public class GameObject : Object
     }
 
     public Transform transform => (Transform)components[0];
-    public GameObject gameObject => this;
     public bool activeSelf { get; internal set; } = true;
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
