@@ -17,8 +17,8 @@ public class BackgroundMove : MonoBehaviour
     {
         // Velocity is set again every frame, so outside forces do not keep it changed. The
         // vertical drift is fixed at 0.2.
-        Vector2 force = new Vector2(speed, 0.2f);
+        Vector2 velocity = new Vector2(speed, 0.2f);
         // moveObj must have a Rigidbody2D.
-        moveObj.GetComponent<Rigidbody2D>().velocity = force;
+        moveObj.GetComponent<Rigidbody2D>().velocity = velocity;
     }
 }

@@ -43,11 +43,11 @@ public class Slot : MonoBehaviour
                     Inventory.instance.GetData()[i].cha_state = CardState.EMPTY;
             }
 
-            ObjData temp = Inventory.instance.GetData()[id];
+            ObjData card = Inventory.instance.GetData()[id];
             // If the chosen card held another slot, it moves here and leaves that slot empty.
-            temp.cha_state = GameManager.instance.partyIndex;
+            card.cha_state = GameManager.instance.partyIndex;
 
-            Inventory.instance.ChangeData(temp, id);
+            Inventory.instance.ChangeData(card, id);
 
             GameManager.instance.state = GameManager.GameState.PARTY;
             FindObjectOfType<PartyManager>().ChangeCanvas(0);
